@@ -137,6 +137,7 @@ namespace OBRIDOR
             // menuItem4
             // 
             menuItem4.Text = "Reload";
+            menuItem4.Click += new System.EventHandler(menuItem4_Click);
             // 
             // lblbarcode
             // 
@@ -622,6 +623,17 @@ namespace OBRIDOR
             frmLogin cFrmLogin = new frmLogin();
             cFrmLogin.changeUser = LoadTruckMode.ChangeUserIn;
             cFrmLogin.ShowDialog();
+        }
+        private void menuItem4_Click(object sender, System.EventArgs e)
+        {
+            try
+            {
+                DataTable dt = JsonStringToDataShowDtgr();
+                lblTotalPallet.Text = dt.Rows.Count.ToString();
+                dtgr1.DataSource = dt;
+                frmMain.cFig.SizeColumnsToContent(dtgr1, 3);
+            }
+            catch { }
         }
         private void menuItem3_Click(object sender, System.EventArgs e)
         {

@@ -195,7 +195,7 @@ namespace OBRIDOR
                         lblQuanty.Text = "Quantity: .....";
                         lblDatetime.Text = "Datetime: .....";
                         lblStatus.Text = "Finish palletID Success!";
-                        lblStatus.Text = "00|00";
+                        lblcQuanty.Text = "00|00";
                         txtCode.Text = "";
                         // Reset for the next pallet: inputs that were locked at full quantity are
                         // re-enabled, Finish is disabled again and focus returns to the pallet
@@ -897,7 +897,7 @@ namespace OBRIDOR
             this.lblcQuanty.ForeColor = System.Drawing.Color.Red;
             this.lblcQuanty.Location = new System.Drawing.Point(63, 183);
             this.lblcQuanty.Name = "lblcQuanty";
-            this.lblcQuanty.Size = new System.Drawing.Size(137, 24);
+            this.lblcQuanty.Size = new System.Drawing.Size(137, 26);
             this.lblcQuanty.Text = "00";
             this.lblcQuanty.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
