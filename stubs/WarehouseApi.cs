@@ -121,9 +121,15 @@ namespace OBRIDOR.Stubs
             return locations.Where(l => l.ID_Location == id).Select(l => l.Name).FirstOrDefault();
         }
 
-        int SumUnpacked(string palletId, string code)
+        /// <summary>The rows unpacked from the pallet (Note) for the item code.</summary>
+        IEnumerable<Stock> Unpacked(string palletId, string code)
         {
-            return stock.Where(s => Same(s.Note, palletId) && Same(s.Code, code)).Sum(s => s.PCS);
+            return stock.Where(s => Same(s.Note, palletId) && Same(s.Code, code));
+        }
+
+        IEnumerable<Stock> OfCodeAt(string code, string idLocation)
+        {
+            return stock.Where(s => Same(s.Code, code) && s.ID_Location == int.Parse(idLocation));
         }
 
         void Add(Stock row)
@@ -175,9 +181,9 @@ namespace OBRIDOR.Stubs
                     return ReplyOne("cC", rows.Count);
                 }
                 case "CheckDupInStock_Code":
-                    return ReplyOne("cC", stock.Count(s => Same(s.Code, arg("Code")) && s.ID_Location == int.Parse(arg("Location"))));
+                    return ReplyOne("cC", OfCodeAt(arg("Code"), arg("Location")).Count());
                 case "GetInfomationFirstinStock":
-                    return Reply(stock.Where(s => Same(s.Code, arg("Code")) && s.ID_Location == int.Parse(arg("Location"))).Take(1)
+                    return Reply(OfCodeAt(arg("Code"), arg("Location")).Take(1)
                         .Select(s => Row("ID_Stock", s.ID_Stock, "ID_Location", s.ID_Location, "Code", s.Code, "PCS", s.PCS)));
                 case "UpdatePcs_transferCode":
                 {
@@ -207,12 +213,14 @@ namespace OBRIDOR.Stubs
                 case "CheckCode_palletInStockUnpack":
                     return ReplyOne("cC", OfPallet(arg("PalletId")).Count(s => Same(s.Code, arg("Code"))));
                 case "CheckSumPcsInStock":
-                    return ReplyOne("cC", stock.Count(s => Same(s.Note, arg("palletid")) && Same(s.Code, arg("Code"))),
-                        "sPcs", SumUnpacked(arg("palletid"), arg("Code")));
+                {
+                    List<Stock> rows = Unpacked(arg("palletid"), arg("Code")).ToList();
+                    return ReplyOne("cC", rows.Count, "sPcs", rows.Sum(s => s.PCS));
+                }
                 case "InsertImportStockUnpack":
                     Add(new Stock { Note = arg("Note"), ID_Location = int.Parse(arg("Location")), Code = arg("Code"),
                         PCS = int.Parse(arg("Pcs")), impid = arg("impid"), User = arg("User") });
-                    return ReplyOne("cC", 1, "sPcs", SumUnpacked(arg("Note"), arg("Code")));
+                    return ReplyOne("cC", 1, "sPcs", Unpacked(arg("Note"), arg("Code")).Sum(s => s.PCS));
                 case "FinishPallet":
                 {
                     List<Pallet> found = pallets.Where(p => Same(p.PalletID, arg("Pallet"))).ToList();

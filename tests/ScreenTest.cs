@@ -45,9 +45,14 @@ namespace OBRIDOR.Tests
         public void Dispose()
         {
             answer.Dispose();
+            CloseAll();
+            api.Stop();
+        }
+
+        static void CloseAll()
+        {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Close();
-            api.Stop();
         }
 
         /// <summary>Puts a pallet in stock through the API, as a check-in elsewhere would.</summary>
@@ -121,8 +126,7 @@ namespace OBRIDOR.Tests
                 if (form != null)
                     act(form);
                 else
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                        open.Close();
+                    CloseAll();
             };
             timer.Start();
         }
