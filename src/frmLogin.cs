@@ -95,6 +95,7 @@ namespace OBRIDOR
                 // Login closes first, as the screens' Logout does, and the screen opens in its place.
                 this.Close();
                 frm.ShowDialog();
+                frm.Dispose();
             }
         }
     }

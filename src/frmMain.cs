@@ -112,6 +112,7 @@ namespace OBRIDOR
             frmLogin frmlg = new frmLogin();
             frmlg.changeUser = mode;
             frmlg.ShowDialog();
+            frmlg.Dispose();
         }
 
         private void btnCheckin_Click(object sender, EventArgs e)
