@@ -52,6 +52,9 @@ namespace OBRIDOR
         public int CountPalletid;
         public int SumPalletTotal;
         public int LuuPcs;
+
+        /*A split point counts only outside quotes, so a value may hold commas, braces and brackets*/
+        public const string OutsideQuotes = "(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)";
        
         public void SizeColumnsToContent(DataGrid dataGrid, int nRowsToScan)
         {
@@ -147,18 +150,17 @@ namespace OBRIDOR
                 response.Close();
 
             string content = responseData;
-            // Brackets are removed everywhere and records are split on "},{", so any value
-            // containing brackets, braces or commas is cut apart. The split key works only when no
+            // Only the outer brackets are removed and records are split on "},{" outside quotes,
+            // so values keep their brackets, braces and commas. The split key works only when no
             // whitespace sits between the two records.
-            string[] json_array = Regex.Split(content.Replace("[", "").Replace("]", ""), "},{");
+            string[] json_array = Regex.Split(content.Trim().Trim('[', ']'), "},{" + OutsideQuotes);
 
             List<String> lsCol = new List<string>();
             /*Get cots*/
             foreach (var j in json_array)
             {              
-                // Splitting on every comma means a quoted value holding a comma spills into an
-                // extra segment; that segment is kept only if it happens to contain a colon.
-                string[] json_value = Regex.Split(j.Replace("{", "").Replace("}", ""), ",");
+                // Pairs are split on commas outside quotes, so a value holding a comma stays whole.
+                string[] json_value = Regex.Split(j.Trim('{', '}'), "," + OutsideQuotes);
                 foreach (var jv in json_value)
                 {
                     try
@@ -183,7 +185,7 @@ namespace OBRIDOR
             /*Get Rows*/
             foreach (var j in json_array)
             {
-                string[] json_value = Regex.Split(j.Replace("{", "").Replace("}", ""), ",");
+                string[] json_value = Regex.Split(j.Trim('{', '}'), "," + OutsideQuotes);
                 DataRow row = dt.NewRow();
                 foreach (var jv in json_value)
                 {
@@ -201,9 +203,9 @@ namespace OBRIDOR
                     }
                     catch {}
                 }
-                // Every record becomes a row, even one whose pairs all failed to parse, so a reply
-                // with no records still yields one empty row.
-                dt.Rows.Add(row);
+                // Every record becomes a row, even one whose pairs all failed to parse; a reply
+                // with no records yields no row.
+                if (j != "") dt.Rows.Add(row);
             }
             return dt;
         }
@@ -227,12 +229,12 @@ namespace OBRIDOR
 
             DataTable dt = new DataTable();
             string content = responseData;
-            string[] json_array = Regex.Split(content.Replace("[", "").Replace("]", ""), "},{");
+            string[] json_array = Regex.Split(content.Trim().Trim('[', ']'), "},{" + OutsideQuotes);
             List<String> lsCol = new List<string>();
             /*Get cots*/
             foreach (var j in json_array)
             {
-                string[] json_value = Regex.Split(j.Replace("{", "").Replace("}", ""), ",");
+                string[] json_value = Regex.Split(j.Trim('{', '}'), "," + OutsideQuotes);
                 foreach (var jv in json_value)
                 {
                     try
@@ -253,7 +255,7 @@ namespace OBRIDOR
             /*Get Rows*/
             foreach (var j in json_array)
             {
-                string[] json_value = Regex.Split(j.Replace("{", "").Replace("}", ""), ",");
+                string[] json_value = Regex.Split(j.Trim('{', '}'), "," + OutsideQuotes);
                 DataRow row = dt.NewRow();
                 foreach (var jv in json_value)
                 {
@@ -266,7 +268,7 @@ namespace OBRIDOR
                     }
                     catch { }
                 }
-                dt.Rows.Add(row);
+                if (j != "") dt.Rows.Add(row);
             }
             return dt;
         }

@@ -271,9 +271,9 @@ namespace OBRIDOR
             {
                 try
                 {
-                    // The scan is escaped before it goes into the query string. Any network or
-                    // parse failure is swallowed by the empty catch, and focus does not move to
-                    // the location box.
+                    // The scan is escaped before it goes into the query string. A network or
+                    // parse failure clears the scan and shows the same message as an unknown
+                    // pallet, so the location step has no pallet to stock.
                     string url = frmMain.cFig.URL  + "SelectIntblPallet.php?Palletid=" + Uri.EscapeDataString(txtBarcode.Text);
                     JsonStringToDataTblx(url);
                     txtlocation.Text = "";
@@ -281,7 +281,9 @@ namespace OBRIDOR
                 }
                 catch
                 {
-
+                    txtBarcode.Text = "";
+                    txtBarcode.Focus();
+                    MessageBox.Show("PalletId invalid");
                 }
 
             }
@@ -298,14 +300,13 @@ namespace OBRIDOR
             response.Close();
             DataTable tbl = new DataTable();
             string jsonString = responseFromServer;
-            // The parser splits on "},{" after stripping every '[' and ']', so any value
-            // containing those brackets, braces or a comma is cut apart and lands in the wrong
-            // column or is dropped by the empty catch below.
-            string[] jsonStringArr = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
+            // The parser splits on "},{" and on commas outside quotes after stripping the outer
+            // '[' and ']', so a value keeps its brackets, braces and commas.
+            string[] jsonStringArr = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
             List<string> jsonStringList = new List<string>();
             foreach (string item in jsonStringArr)
             {
-                string[] jsonStringElemnt = Regex.Split(item.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonStringElemnt = Regex.Split(item.Trim('{', '}'), "," + Config.OutsideQuotes);
                 foreach (string elementItem in jsonStringElemnt)
                 {
                     try
@@ -335,7 +336,7 @@ namespace OBRIDOR
             }
             foreach (string item in jsonStringArr)
             {
-                string[] jsonStringElemnt = Regex.Split(item.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonStringElemnt = Regex.Split(item.Trim('{', '}'), "," + Config.OutsideQuotes);
                 // One row is added per fragment even when no key in it parsed, so an empty
                 // response still yields one row with no columns.
                 DataRow row = tbl.NewRow();
@@ -415,21 +416,21 @@ namespace OBRIDOR
                         // this pallet, which keeps a pallet from being stocked twice.
                         if (frmMain.cFig.CountPalletid == 0)
                         {
-                            // Only the barcode is escaped. Location, code, import id, pcs and user
-                            // are added as they stand, so a value with '&' or a space would change
-                            // the request.
-                            string url1 = frmMain.cFig.URL + "InssertImportStock.php?Barcode=" + Uri.EscapeDataString(txtBarcode.Text) + "&Location=" + frmMain.cFig.LuuID_Location
-                                + "&Code=" + frmMain.cFig.Luu_Code + "&impid=" + frmMain.cFig.luu_getDate + "&Pcs="
-                                + frmMain.cFig.Luu_Pcs + "&User=" + frmMain.cFig.ListUser[0];
+                            // Every value is escaped, so a value with '&' or a space keeps the
+                            // request as it is.
+                            string url1 = frmMain.cFig.URL + "InssertImportStock.php?Barcode=" + Uri.EscapeDataString(txtBarcode.Text) + "&Location=" + Uri.EscapeDataString(frmMain.cFig.LuuID_Location)
+                                + "&Code=" + Uri.EscapeDataString(frmMain.cFig.Luu_Code ?? "") + "&impid=" + Uri.EscapeDataString(frmMain.cFig.luu_getDate) + "&Pcs="
+                                + Uri.EscapeDataString(frmMain.cFig.Luu_Pcs ?? "") + "&User=" + Uri.EscapeDataString(frmMain.cFig.ListUser[0]);
 
-                            // The insert response is read and thrown away, so a failed insert on
-                            // the server side is not noticed here and the grid reload alone shows
-                            // the result.
-                            JsonStringToDataTblStock(url1);
+                            // The insert answers with the rows it added; none means the pallet was
+                            // not stocked, and the scans stay for another try.
+                            if (Convert.ToInt32(frmMain.cFig.ParseJsonStringToData(url1).Rows[0]["cC"].ToString()) == 0)
+                            {
+                                MessageBox.Show("Check in not success");
+                                return;
+                            }
                             dt = JsonStringToDataShowDtgr();
-                            // The total is the row count of this session's stock list, which
-                            // includes the single empty row the parser produces when the list is
-                            // empty.
+                            // The total is the row count of this session's stock list.
                             lblTotalPallet.Text = dt.Rows.Count.ToString();
                             dtgr1.DataSource = dt;
                             frmMain.cFig.SizeColumnsToContent(dtgr1, 3);
@@ -530,13 +531,15 @@ namespace OBRIDOR
                 {
 
                     // The duplicate check expects one row with a cC count, and a missing or
-                    // non-numeric value shows an error without changing CountPalletid.
+                    // non-numeric value shows an error and sets CountPalletid to -1, so a stale
+                    // count is not taken for this pallet.
                     string CC = tbl.Rows[i]["cC"].ToString();
                     frmMain.cFig.CountPalletid = Convert.ToInt32(CC);
 
                 }
                 catch
                 {
+                    frmMain.cFig.CountPalletid = -1;
                     MessageBox.Show("PalletID invalid");
                 }
             }
@@ -555,11 +558,11 @@ namespace OBRIDOR
             response.Close();
             DataTable tbl = new DataTable();
             string jsonString = responseFromServer;
-            string[] jsonStringArr = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
+            string[] jsonStringArr = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
             List<string> jsonStringList = new List<string>();
             foreach (string item in jsonStringArr)
             {
-                string[] jsonStringElemnt = Regex.Split(item.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonStringElemnt = Regex.Split(item.Trim('{', '}'), "," + Config.OutsideQuotes);
                 foreach (string elementItem in jsonStringElemnt)
                 {
                     try
@@ -582,7 +585,7 @@ namespace OBRIDOR
             }
             foreach (string item in jsonStringArr)
             {
-                string[] jsonStringElemnt = Regex.Split(item.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonStringElemnt = Regex.Split(item.Trim('{', '}'), "," + Config.OutsideQuotes);
                 DataRow row = tbl.NewRow();
                 foreach (string elementItem in jsonStringElemnt)
                 {
@@ -596,7 +599,8 @@ namespace OBRIDOR
                     }
                     catch { }
                 }
-                tbl.Rows.Add(row);
+                // An empty list gives no row, so the total counts receipts only.
+                if (item != "") tbl.Rows.Add(row);
             }
             return tbl;
         }

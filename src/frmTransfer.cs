@@ -43,7 +43,7 @@ namespace OBRIDOR
         }
         public LoadTruckMode changeStatus
         {
-            set { this.ChangeUser = value; }
+            set { this.ChangStatus = value; }
         }
 
         public frmTransfer()
@@ -295,13 +295,15 @@ namespace OBRIDOR
             {
                 try
                 {
+                    // A scan that finds no pallet leaves no pallet id for the location step.
+                    frmMain.cFig.luu_Pallet_ID = "";
                     DataTable dtb = new DataTable();
                     // The response is read as a single object whose "cC" field holds a count; a
                     // count of zero means the pallet is not in stock.
                     string js = frmMain.cFig.URL + "CheckDupInStock.php?palletid=" + Uri.EscapeDataString(textBox1.Text);
                     dtb = JsonStringToDataTblx(js);
                     // An empty or unexpected response makes Rows[0] or the "cC" column missing;
-                    // the exception is swallowed below and the form stays as it was.
+                    // the exception is caught below and shown as an invalid pallet.
                     int k = Convert.ToInt32(dtb.Rows[0]["cC"].ToString());
                     if (k > 0)
                     {
@@ -327,13 +329,14 @@ namespace OBRIDOR
                 }
                 catch
                 {
+                    MessageBox.Show("PalletId Invalid!");
                 }
             }
         }
         /// <summary>
-        /// Turns a flat JSON array of objects into a DataTable whose columns are all strings. The
-        /// service's values must not contain commas, colons, braces or brackets, since those are
-        /// used as split points; any pair that cannot be split is skipped silently.
+        /// Turns a flat JSON array of objects into a DataTable whose columns are all strings. Commas,
+        /// braces and brackets split only outside quotes, so a value may hold them; any pair that
+        /// cannot be split is skipped silently.
         /// </summary>
         public DataTable JsonStringToDataTblx(string url)
         {
@@ -348,15 +351,15 @@ namespace OBRIDOR
 
             DataTable dtb = new DataTable();
             string jsonString = strjson;
-            // Every bracket is removed and objects are split on the exact text "},{", so there
-            // must be no whitespace between objects and no nested arrays.
-            string[] jsonParts1 = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
+            // The outer brackets are removed and objects are split on the exact text "},{", so
+            // there must be no whitespace between objects and no nested arrays.
+            string[] jsonParts1 = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
 
             List<string> ltColumns = new List<string>();
 
             foreach (string sColumn in jsonParts1)
             {
-                string[] jsonParts2 = Regex.Split(sColumn.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonParts2 = Regex.Split(sColumn.Trim('{', '}'), "," + Config.OutsideQuotes);
                 foreach (string sColumnName in jsonParts2)
                 {
                     try
@@ -383,7 +386,7 @@ namespace OBRIDOR
             //row
             foreach (string sColumn in jsonParts1)
             {
-                string[] jsonParts2 = Regex.Split(sColumn.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonParts2 = Regex.Split(sColumn.Trim('{', '}'), "," + Config.OutsideQuotes);
                 DataRow newrow = dtb.NewRow();
                 foreach (string sColumnName1 in jsonParts2)
                 {
@@ -476,7 +479,7 @@ namespace OBRIDOR
                         {
                             DataTable dt = new DataTable();
                             // This stores the scanned location's id in LuuID_Location, which the
-                            // next two requests use.
+                            // next two requests use; an unknown location clears it.
                             JsonCheckId_Location(this.textBox2.Text);
                             string strURL = frmMain.cFig.URL + "CheckDupInStock_Code.php?Code=" + Uri.EscapeDataString(this.txtCode.Text) 
                                 + "&Location=" + Uri.EscapeDataString(frmMain.cFig.LuuID_Location);
@@ -568,12 +571,14 @@ namespace OBRIDOR
                     }
                 }
                 catch
-                { }
+                {
+                    MessageBox.Show("Transfer not success");
+                }
             }
         }
         /// <summary>
         /// Looks up a location by its scanned text and stores its ID_Location in shared config. It
-        /// returns nothing and shows a message when the reply has no ID_Location.
+        /// returns nothing, and clears the id and shows a message when the reply has no ID_Location.
         /// </summary>
         private void JsonCheckId_Location(string Loca)
         {
@@ -638,6 +643,7 @@ namespace OBRIDOR
                 }
                 catch
                 {
+                    frmMain.cFig.LuuID_Location = "";
                     MessageBox.Show("Location invalid");
                 }
         }
@@ -657,13 +663,13 @@ namespace OBRIDOR
 
             DataTable dtb = new DataTable();
             string jsonString = strjson;
-            string[] jsonParts1 = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
+            string[] jsonParts1 = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
 
             List<string> ltColumns = new List<string>();
 
             foreach (string sColumn in jsonParts1)
             {
-                string[] jsonParts2 = Regex.Split(sColumn.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonParts2 = Regex.Split(sColumn.Trim('{', '}'), "," + Config.OutsideQuotes);
                 foreach (string sColumnName in jsonParts2)
                 {
                     try
@@ -684,7 +690,7 @@ namespace OBRIDOR
             //row
             foreach (string sColumn in jsonParts1)
             {
-                string[] jsonParts2 = Regex.Split(sColumn.Replace("{", "").Replace("}", ""), ",");
+                string[] jsonParts2 = Regex.Split(sColumn.Trim('{', '}'), "," + Config.OutsideQuotes);
                 DataRow newrow = dtb.NewRow();
                 foreach (string sColumnName1 in jsonParts2)
                 {

@@ -153,7 +153,7 @@ namespace OBRIDOR
                 }
                 catch
                 {
-
+                    MessageBox.Show("PalletId Unpack Error!");
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace OBRIDOR
                 }
                 catch (Exception)
                 {
-                   
+                    MessageBox.Show("Check ItemCode not success");
                 }
 
             }
@@ -369,6 +369,7 @@ namespace OBRIDOR
                 }
                 catch
                 {
+                    frmMain.cFig.CountPalletid = -1;
                     MessageBox.Show("PalletId invalid");
                 }
             }
@@ -455,7 +456,7 @@ namespace OBRIDOR
         }
         /// <summary>
         /// Quantity is only checked for being non-empty here. It is parsed as a number later, in
-        /// the location step, where a non-number falls into a catch with no message.
+        /// the location step, where a non-number falls into a catch that shows a message.
         /// </summary>
         private void txtQuanty_KeyPress(object sender, KeyPressEventArgs e)
         {
@@ -521,11 +522,13 @@ namespace OBRIDOR
                                 }
                                 catch
                                 {
+                                    MessageBox.Show("Check sum not success");
+                                    return;
                                 } 
                                 // The URL is built before the plan check but requested only if the
                                 // check passes. ListUser[0] throws when no user is logged in, and
                                 // the outer catch then clears the location field.
-                                string url1 = frmMain.cFig.URL + "InsertImportStockUnpack.php?Note=" + frmMain.cFig.luu_Pallet_ID + "&Location=" + frmMain.cFig.LuuID_Location +
+                                string url1 = frmMain.cFig.URL + "InsertImportStockUnpack.php?Note=" + frmMain.cFig.luu_Pallet_ID + "&Location=" + Uri.EscapeDataString(frmMain.cFig.LuuID_Location) +
                                     "&Code=" + Uri.EscapeDataString(txtCode.Text) + "&impid=" + frmMain.cFig.luu_getDate + "&Pcs=" + Uri.EscapeDataString(txtQuanty.Text) + "&User=" + Uri.EscapeDataString(frmMain.cFig.ListUser[0])+ "";
                                 try
                                 {
@@ -566,15 +569,16 @@ namespace OBRIDOR
                                     }
                                     else
                                     {
-                                        // On refusal the local total is restored from the
-                                        // pre-insert server sum, which drops the rejected amount.
-                                        frmMain.cFig.SumPalletTotal = Convert.ToInt32(dtb2.Rows[0]["sPcs"].ToString());
+                                        // On refusal the rejected amount is taken off again,
+                                        // which restores the pre-insert server sum.
+                                        frmMain.cFig.SumPalletTotal = frmMain.cFig.SumPalletTotal - Convert.ToInt32(txtQuanty.Text);
                                         MessageBox.Show("The number is larger than the plan");
                                         txtQuanty.Focus();
                                     }
                                 }
                                 catch
                                 {
+                                    MessageBox.Show("Insert not success");
                                 }
                             }
                             else
@@ -582,6 +586,11 @@ namespace OBRIDOR
                                 MessageBox.Show("PalletId invalid");
                             }
                             
+                        }
+                        else
+                        {
+                            txtLocation.Text = "";
+                            txtLocation.Focus();
                         }
                         
                     }

@@ -42,18 +42,22 @@ namespace OBRIDOR.Tests
         }
 
         [Fact]
-        public void UnknownPalletUnknownLocationAndStockedPalletAreRefused()
+        public void UnknownPalletUnknownLocationStockedPalletAndFailedCallsAreRefused()
         {
             Login("OP1");
             Stock("P002", "ITEM-A", 20, 1);
             frmCheckin form = Open(new frmCheckin());
             Scan(form, "txtBarcode", "P999");
+            Scan(form, "txtlocation", "A-01");
             Scan(form, "txtBarcode", "P001");
             Scan(form, "txtlocation", "Z-99");
             Scan(form, "txtBarcode", "P002");
             Scan(form, "txtlocation", "A-02");
+            Api.Stop();
+            Scan(form, "txtBarcode", "P001");
 
-            Assert.Equal(new[] { "PalletId invalid", "Location invalid", "PalletId already exists" }, Messages);
+            Assert.Equal(new[] { "PalletId invalid", "Check in not success", "Location invalid", "PalletId already exists", "PalletId invalid" }, Messages);
+            Assert.Equal("", Text(form, "txtBarcode"));
             Assert.Null(form.dtgr1.DataSource);
         }
     }

@@ -19,7 +19,7 @@ namespace OBRIDOR.Tests
     public abstract class ScreenTest : IDisposable
     {
         protected readonly List<string> Messages = new List<string>();
-        readonly WarehouseApi api;
+        protected readonly WarehouseApi Api;
         readonly Timer answer = new Timer { Interval = 50 };
 
         protected ScreenTest()
@@ -28,8 +28,8 @@ namespace OBRIDOR.Tests
             free.Start();
             string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/obridor/api/";
             free.Stop();
-            api = new WarehouseApi(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "warehouse.txt"));
-            api.Start(url);
+            Api = new WarehouseApi(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "warehouse.txt"));
+            Api.Start(url);
             frmMain.cFig = new Config { URL = url };
             answer.Tick += (s, e) =>
             {
@@ -46,7 +46,7 @@ namespace OBRIDOR.Tests
         {
             answer.Dispose();
             CloseAll();
-            api.Stop();
+            Api.Stop();
         }
 
         static void CloseAll()

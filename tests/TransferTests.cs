@@ -53,6 +53,13 @@ namespace OBRIDOR.Tests
             Scan(form, "txtCode", "ITEM-A");
             Scan(form, "textBox2", "A-02");
             Assert.Equal("PCS: 24", Text(form, "lblfPcs"));
+
+            // An unknown source location is refused, not taken for the last one scanned.
+            Click(form, "menuItem4");
+            Scan(form, "txtCode", "ITEM-A");
+            Scan(form, "textBox2", "Z-99");
+            Assert.Equal("Location invalid", Messages[1]);
+            Assert.Equal("Loc:A-02", Text(form, "lblfLocation"));
         }
     }
 }
