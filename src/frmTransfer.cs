@@ -35,7 +35,7 @@ namespace OBRIDOR
 
         private IContainer components = null;
         private LoadTruckMode ChangeUser = LoadTruckMode.ChangeUsertransfer;
-        private LoadTruckMode ChangStatus = LoadTruckMode.MovePalletId;
+        private LoadTruckMode ChangeStatus = LoadTruckMode.MovePalletId;
 
         public LoadTruckMode changeUser
         {
@@ -43,7 +43,7 @@ namespace OBRIDOR
         }
         public LoadTruckMode changeStatus
         {
-            set { this.ChangStatus = value; }
+            set { this.ChangeStatus = value; }
         }
 
         public frmTransfer()
@@ -420,7 +420,7 @@ namespace OBRIDOR
                 {
                     // The check box chooses the mode: unchecked moves a whole pallet, and checked
                     // merges pieces of one item code between two locations.
-                    if (ChangStatus == LoadTruckMode.MovePalletId)
+                    if (ChangeStatus == LoadTruckMode.MovePalletId)
                     {
                         if (this.textBox2.Text != "" && this.textBox2.Text != null)
                         {
@@ -468,7 +468,7 @@ namespace OBRIDOR
                             }
                         }
                     }
-                    else if (ChangStatus == LoadTruckMode.MoveCode)
+                    else if (ChangeStatus == LoadTruckMode.MoveCode)
                     {
 
                         // Code mode is a two-scan sequence kept in shared config. With both
@@ -713,7 +713,7 @@ namespace OBRIDOR
         {
             // The check box is set to false here; CheckStateChanged fires only if its state
             // actually changes, so the fields are also disabled directly.
-            ChangStatus = LoadTruckMode.MovePalletId;
+            ChangeStatus = LoadTruckMode.MovePalletId;
             chkintegrant.Checked = false;
             this.txtCode.Enabled = false;
             this.txtpcs.Enabled = false;
@@ -723,7 +723,7 @@ namespace OBRIDOR
         {
             if (chkintegrant.Checked)
             {
-                ChangStatus = LoadTruckMode.MoveCode;
+                ChangeStatus = LoadTruckMode.MoveCode;
                 this.txtCode.Enabled = true;
                 this.txtpcs.Enabled = true;
                 this.txtpcs.Text = "";
@@ -734,7 +734,7 @@ namespace OBRIDOR
             }
             else
             {
-                ChangStatus = LoadTruckMode.MovePalletId;
+                ChangeStatus = LoadTruckMode.MovePalletId;
                 this.textBox1.Enabled = true;
                 this.txtCode.Enabled = false;
                 this.txtpcs.Enabled = false;

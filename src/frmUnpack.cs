@@ -238,11 +238,11 @@ namespace OBRIDOR
                     DataTable dtb = new DataTable();
                     if (txtCode.Text != "")
                     {
-                        String[] txtbox3 = txtCode.Text.Split(' ');
-                        if (txtbox3.Length > 0)
+                        String[] codeParts = txtCode.Text.Split(' ');
+                        if (codeParts.Length > 0)
                         {
-                            txtCode.Text = txtbox3[0].ToString().ToUpper();
-                            string url = frmMain.cFig.URL + "CheckCode_palletInStockUnpack.php?PalletId=" + Uri.EscapeDataString(txtpalletId.Text) + "&Code=" + Uri.EscapeDataString(txtbox3[0]) + "";
+                            txtCode.Text = codeParts[0].ToString().ToUpper();
+                            string url = frmMain.cFig.URL + "CheckCode_palletInStockUnpack.php?PalletId=" + Uri.EscapeDataString(txtpalletId.Text) + "&Code=" + Uri.EscapeDataString(codeParts[0]) + "";
                             dtb = frmMain.cFig.ParseJsonStringToData(url);
                             if (dtb.Rows.Count > 0)
                             {
@@ -357,15 +357,15 @@ namespace OBRIDOR
 
             }
             int i, j;
-            string Name_id;
+            string CC;
 
             i = dtb.Rows.Count;
             for (j = 0; j < i; j++)
             {
                 try
                 {
-                    Name_id = dtb.Rows[j]["cC"].ToString();
-                    frmMain.cFig.CountPalletid = Convert.ToInt32(Name_id);
+                    CC = dtb.Rows[j]["cC"].ToString();
+                    frmMain.cFig.CountPalletid = Convert.ToInt32(CC);
                 }
                 catch
                 {
@@ -496,23 +496,23 @@ namespace OBRIDOR
                             JsonStringToDataCheckpallet();
                             if (frmMain.cFig.CountPalletid == 1)
                             {
-                                DataTable dtb2 = new DataTable();
-                                string url9 = frmMain.cFig.URL + "CheckSumPcsInStock.php?palletid="+Uri.EscapeDataString(txtpalletId.Text)+"&Code="+Uri.EscapeDataString(txtCode.Text)+"";
-                                dtb2 = frmMain.cFig.ParseJsonStringToData(url9);
+                                DataTable dtbSum = new DataTable();
+                                string urlSum = frmMain.cFig.URL + "CheckSumPcsInStock.php?palletid="+Uri.EscapeDataString(txtpalletId.Text)+"&Code="+Uri.EscapeDataString(txtCode.Text)+"";
+                                dtbSum = frmMain.cFig.ParseJsonStringToData(urlSum);
                                 try
                                 {
-                                    if (dtb2.Rows.Count > 0)
+                                    if (dtbSum.Rows.Count > 0)
                                     {
                                         // cC == 0 means nothing has been booked yet for this
                                         // pallet and code, otherwise sPcs is the amount already
                                         // booked.
-                                        if(Convert.ToInt32(dtb2.Rows[0]["cC"].ToString()) == 0)
+                                        if(Convert.ToInt32(dtbSum.Rows[0]["cC"].ToString()) == 0)
                                         {
                                             frmMain.cFig.SumPalletTotal = 0;
                                         }
                                         else
                                         {
-                                            frmMain.cFig.SumPalletTotal = Convert.ToInt32(dtb2.Rows[0]["sPcs"].ToString());
+                                            frmMain.cFig.SumPalletTotal = Convert.ToInt32(dtbSum.Rows[0]["sPcs"].ToString());
                                         }
                                     }
                                     else
