@@ -149,11 +149,10 @@ namespace OBRIDOR
                 reader.Close();
                 response.Close();
 
-            string content = responseData;
             // Only the outer brackets are removed and records are split on "},{" outside quotes,
             // so values keep their brackets, braces and commas. The split key works only when no
             // whitespace sits between the two records.
-            string[] json_array = Regex.Split(content.Trim().Trim('[', ']'), "},{" + OutsideQuotes);
+            string[] json_array = Regex.Split(responseData.Trim().Trim('[', ']'), "},{" + OutsideQuotes);
 
             List<String> lsCol = new List<string>();
             /*Get cots*/
@@ -228,8 +227,7 @@ namespace OBRIDOR
             response.Close();
 
             DataTable dt = new DataTable();
-            string content = responseData;
-            string[] json_array = Regex.Split(content.Trim().Trim('[', ']'), "},{" + OutsideQuotes);
+            string[] json_array = Regex.Split(responseData.Trim().Trim('[', ']'), "},{" + OutsideQuotes);
             List<String> lsCol = new List<string>();
             /*Get cots*/
             foreach (var j in json_array)

@@ -259,7 +259,7 @@ namespace OBRIDOR
                     // The first logged-in user is shown here and is also sent with each receipt.
                     // When the list is empty the label stays "0", and saving a receipt would then
                     // throw at ListUser[0].
-                    lblManv.Text = frmMain.cFig.ListUser[0].ToString();
+                    lblManv.Text = frmMain.cFig.ListUser[0];
             }
             txtBarcode.Text = "";
             txtBarcode.Focus();
@@ -299,10 +299,9 @@ namespace OBRIDOR
             reader.Close();
             response.Close();
             DataTable tbl = new DataTable();
-            string jsonString = responseFromServer;
             // The parser splits on "},{" and on commas outside quotes after stripping the outer
             // '[' and ']', so a value keeps its brackets, braces and commas.
-            string[] jsonStringArr = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
+            string[] jsonStringArr = Regex.Split(responseFromServer.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
             List<string> jsonStringList = new List<string>();
             foreach (string item in jsonStringArr)
             {
@@ -403,9 +402,8 @@ namespace OBRIDOR
             {
                 try
                 {
-                    DataTable dt = new DataTable();
                     string url = frmMain.cFig.URL + "Selecttbllocation.php?Location=" + Uri.EscapeDataString(txtlocation.Text);
-                    dt = frmMain.cFig.ParseJsonStringToData(url);
+                    DataTable dt = frmMain.cFig.ParseJsonStringToData(url);
                     if (dt.Rows.Count > 0)
                     {
                         string LuuID_Location = dt.Rows[0]["ID_Location"].ToString();
@@ -481,8 +479,7 @@ namespace OBRIDOR
             reader.Close();
             response.Close();
             DataTable tbl = new DataTable();
-            string jsonString = responseFromServer;
-            string[] jsonStringArr = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
+            string[] jsonStringArr = Regex.Split(responseFromServer.Replace("[", "").Replace("]", ""), "},{");
             List<string> jsonStringList = new List<string>();
             foreach (string item in jsonStringArr)
             {
@@ -557,8 +554,7 @@ namespace OBRIDOR
             reader.Close();
             response.Close();
             DataTable tbl = new DataTable();
-            string jsonString = responseFromServer;
-            string[] jsonStringArr = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
+            string[] jsonStringArr = Regex.Split(responseFromServer.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
             List<string> jsonStringList = new List<string>();
             foreach (string item in jsonStringArr)
             {

@@ -297,11 +297,10 @@ namespace OBRIDOR
                 {
                     // A scan that finds no pallet leaves no pallet id for the location step.
                     frmMain.cFig.luu_Pallet_ID = "";
-                    DataTable dtb = new DataTable();
                     // The response is read as a single object whose "cC" field holds a count; a
                     // count of zero means the pallet is not in stock.
                     string js = frmMain.cFig.URL + "CheckDupInStock.php?palletid=" + Uri.EscapeDataString(textBox1.Text);
-                    dtb = JsonStringToDataTblx(js);
+                    DataTable dtb = JsonStringToDataTblx(js);
                     // An empty or unexpected response makes Rows[0] or the "cC" column missing;
                     // the exception is caught below and shown as an invalid pallet.
                     int k = Convert.ToInt32(dtb.Rows[0]["cC"].ToString());
@@ -350,10 +349,9 @@ namespace OBRIDOR
             responseObjGet.Close();
 
             DataTable dtb = new DataTable();
-            string jsonString = strjson;
             // The outer brackets are removed and objects are split on the exact text "},{", so
             // there must be no whitespace between objects and no nested arrays.
-            string[] jsonParts1 = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
+            string[] jsonParts1 = Regex.Split(strjson.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
 
             List<string> ltColumns = new List<string>();
 
@@ -424,16 +422,14 @@ namespace OBRIDOR
                     {
                         if (this.textBox2.Text != "" && this.textBox2.Text != null)
                         {
-                            DialogResult dl;
-                            dl = MessageBox.Show("Do you want to Set new location: " + this.textBox2.Text, "Change Location", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                            DialogResult dl = MessageBox.Show("Do you want to Set new location: " + this.textBox2.Text, "Change Location", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                             if (dl == DialogResult.Yes)
                             {
 
-                                DataTable dt = new DataTable();
                                 // The scanned location text is first turned into its ID_Location,
                                 // and only that id is sent to the transfer call.
                                 string strURL = frmMain.cFig.URL + "Selecttbllocation.php?Location=" + Uri.EscapeDataString(this.textBox2.Text);
-                                dt = frmMain.cFig.ParseJsonStringToData(strURL);
+                                DataTable dt = frmMain.cFig.ParseJsonStringToData(strURL);
                                 if (dt.Rows.Count > 0)
                                 {
                                     string s = dt.Rows[0]["ID_Location"].ToString();
@@ -477,13 +473,12 @@ namespace OBRIDOR
                         // does nothing until Clear or a completed merge resets them.
                         if (frmMain.cFig.firstLocation == "" && frmMain.cFig.LastLocation =="")
                         {
-                            DataTable dt = new DataTable();
                             // This stores the scanned location's id in LuuID_Location, which the
                             // next two requests use; an unknown location clears it.
                             JsonCheckId_Location(this.textBox2.Text);
                             string strURL = frmMain.cFig.URL + "CheckDupInStock_Code.php?Code=" + Uri.EscapeDataString(this.txtCode.Text) 
                                 + "&Location=" + Uri.EscapeDataString(frmMain.cFig.LuuID_Location);
-                            dt = frmMain.cFig.ParseJsonStringToData(strURL);
+                            DataTable dt = frmMain.cFig.ParseJsonStringToData(strURL);
                             // The item must already be stocked at the source location, or the
                             // code, pieces and location are cleared so the sequence starts again.
                             if (Convert.ToInt32(dt.Rows[0]["cC"].ToString()) > 0)
@@ -518,9 +513,8 @@ namespace OBRIDOR
                         }
                         else if (frmMain.cFig.firstLocation != "" && frmMain.cFig.LastLocation == "")
                         {
-                            DataTable dt = new DataTable();
                             string strURL = frmMain.cFig.URL + "Selecttbllocation.php?Location=" + Uri.EscapeDataString(this.textBox2.Text);
-                            dt = frmMain.cFig.ParseJsonStringToData(strURL);
+                            DataTable dt = frmMain.cFig.ParseJsonStringToData(strURL);
                             if (dt.Rows.Count > 0)
                             {
                                 string s = dt.Rows[0]["ID_Location"].ToString();
@@ -539,8 +533,7 @@ namespace OBRIDOR
                                     // leaves both locations filled and further scans are ignored
                                     // until Clear is used.
                                     frmMain.cFig.LastLocation = dt.Rows[0]["ID_Location"].ToString();
-                                    DialogResult dl;
-                                    dl = MessageBox.Show("Do you want to group Pcs in Code: " + this.txtCode.Text, "Finish Order", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+                                    DialogResult dl = MessageBox.Show("Do you want to group Pcs in Code: " + this.txtCode.Text, "Finish Order", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                                     if (dl == DialogResult.Yes)
                                     {
                                         // FirstPcs is the piece count typed in txtpcs, which the
@@ -592,8 +585,7 @@ namespace OBRIDOR
             responseObjGet.Close();
 
             DataTable dtb = new DataTable();
-            string jsonString = strjson;
-            string[] jsonParts1 = Regex.Split(jsonString.Replace("[", "").Replace("]", ""), "},{");
+            string[] jsonParts1 = Regex.Split(strjson.Replace("[", "").Replace("]", ""), "},{");
 
             List<string> ltColumns = new List<string>();
 
@@ -662,8 +654,7 @@ namespace OBRIDOR
             responseObjGet.Close();
 
             DataTable dtb = new DataTable();
-            string jsonString = strjson;
-            string[] jsonParts1 = Regex.Split(jsonString.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
+            string[] jsonParts1 = Regex.Split(strjson.Trim().Trim('[', ']'), "},{" + Config.OutsideQuotes);
 
             List<string> ltColumns = new List<string>();
 
@@ -762,7 +753,7 @@ namespace OBRIDOR
                     string[] d = this.txtCode.Text.Split(' ');
                     if (d.Length > 0)
                     {
-                        this.txtCode.Text = d[0].ToString();
+                        this.txtCode.Text = d[0];
                         this.txtpcs.Focus();
                     }
                 }

@@ -107,10 +107,9 @@ namespace OBRIDOR
             {
                 try
                 {
-                    DataTable dtb = new DataTable();
                     // The pallet id is escaped because it goes into a query string.
                     string url = frmMain.cFig.URL + "SelectIntblPalletExistStatus.php?Palletid=" + Uri.EscapeDataString(txtpalletId.Text);
-                    dtb = frmMain.cFig.ParseJsonStringToData(url);
+                    DataTable dtb = frmMain.cFig.ParseJsonStringToData(url);
                     if (dtb.Rows.Count > 0 && dtb != null)
                     {
                         int ii = Convert.ToInt32(dtb.Rows[0]["cC"].ToString());
@@ -125,7 +124,7 @@ namespace OBRIDOR
                             // The pallet is moved to its unpack location before any item can be
                             // booked. The input tab opens only if this call also reports cC > 0,
                             // otherwise the worker stays on tab one.
-                            string url1 = frmMain.cFig.URL + "UpdateLocation.php?Pallet="+Uri.EscapeDataString(txtpalletId.Text)+"";
+                            string url1 = frmMain.cFig.URL + "UpdateLocation.php?Pallet="+Uri.EscapeDataString(txtpalletId.Text);
                             dtb = frmMain.cFig.ParseJsonStringToData(url1);
                             if(Convert.ToInt32(dtb.Rows[0]["cC"].ToString()) > 0)
                             {
@@ -179,11 +178,10 @@ namespace OBRIDOR
         {
             try
             {
-                DataTable dtb = new DataTable();
                 // Both calls key on the stored pallet id and luu_getDate, the same impid sent with
                 // every booking, so they act on the rows booked from this screen.
                 string url = frmMain.cFig.URL + "FinishPallet.php?Pallet="+ frmMain.cFig.luu_Pallet_ID + "&impid="+ frmMain.cFig.luu_getDate;
-                dtb = frmMain.cFig.JsonUpdateAndSelectinPallet(url);
+                DataTable dtb = frmMain.cFig.JsonUpdateAndSelectinPallet(url);
                 if (Convert.ToInt32(dtb.Rows[0]["cC"].ToString()) > 0)
                 {
                     string url1 = frmMain.cFig.URL + "FinishPallet_DeleteStock.php?Pallet=" +frmMain.cFig.luu_Pallet_ID+"&impid="+ frmMain.cFig.luu_getDate;
@@ -235,15 +233,14 @@ namespace OBRIDOR
             {
                 try
                 {
-                    DataTable dtb = new DataTable();
                     if (txtCode.Text != "")
                     {
                         String[] codeParts = txtCode.Text.Split(' ');
                         if (codeParts.Length > 0)
                         {
-                            txtCode.Text = codeParts[0].ToString().ToUpper();
-                            string url = frmMain.cFig.URL + "CheckCode_palletInStockUnpack.php?PalletId=" + Uri.EscapeDataString(txtpalletId.Text) + "&Code=" + Uri.EscapeDataString(codeParts[0]) + "";
-                            dtb = frmMain.cFig.ParseJsonStringToData(url);
+                            txtCode.Text = codeParts[0].ToUpper();
+                            string url = frmMain.cFig.URL + "CheckCode_palletInStockUnpack.php?PalletId=" + Uri.EscapeDataString(txtpalletId.Text) + "&Code=" + Uri.EscapeDataString(codeParts[0]);
+                            DataTable dtb = frmMain.cFig.ParseJsonStringToData(url);
                             if (dtb.Rows.Count > 0)
                             {
                                 if(Convert.ToInt32(dtb.Rows[0]["cC"].ToString()) > 0)
@@ -282,7 +279,7 @@ namespace OBRIDOR
         /// </summary>
         public DataTable JsonStringToDataCheckpallet()
         {
-            string url = frmMain.cFig.URL + "CheckDupInStock.php?palletid="+Uri.EscapeDataString(txtpalletId.Text)+"";
+            string url = frmMain.cFig.URL + "CheckDupInStock.php?palletid="+Uri.EscapeDataString(txtpalletId.Text);
 
             // Uses the default Windows credentials of the running user for the request.
             WebRequest wrGETURL = WebRequest.Create(url);
@@ -296,9 +293,8 @@ namespace OBRIDOR
             response.Close();
 
             DataTable dtb = new DataTable();
-            string jsonString = outPutString;
             //Regex of the object delimiter :
-            string[] allTables = Regex.Split(jsonString.Replace("[", "")
+            string[] allTables = Regex.Split(outPutString.Replace("[", "")
                     .Replace("]", ""), "},{");
             List<string> Columns = new List<string>();
             foreach (string table in allTables)
@@ -356,15 +352,11 @@ namespace OBRIDOR
                 dtb.Rows.Add(dataRow);
 
             }
-            int i, j;
-            string CC;
-
-            i = dtb.Rows.Count;
-            for (j = 0; j < i; j++)
+            for (int i = 0; i < dtb.Rows.Count; i++)
             {
                 try
                 {
-                    CC = dtb.Rows[j]["cC"].ToString();
+                    string CC = dtb.Rows[i]["cC"].ToString();
                     frmMain.cFig.CountPalletid = Convert.ToInt32(CC);
                 }
                 catch
@@ -398,9 +390,8 @@ namespace OBRIDOR
             response.Close();
 
             DataTable dtb = new DataTable();
-            string jsonString = outPutString;
             //Regex of the object delimiter :
-            string[] allTables = Regex.Split(jsonString.Replace("[", "")
+            string[] allTables = Regex.Split(outPutString.Replace("[", "")
                     .Replace("]", ""), "},{");
             List<string> Columns = new List<string>();
             foreach (string table in allTables)
@@ -483,11 +474,10 @@ namespace OBRIDOR
             {
                 try
                 {
-                    DataTable dtb = new DataTable();
                     if (txtLocation.Text != "")
                     {
-                        string url = frmMain.cFig.URL + "Selecttbllocation.php?Location=" + Uri.EscapeDataString(txtLocation.Text) + "";
-                        dtb = frmMain.cFig.ParseJsonStringToData(url);
+                        string url = frmMain.cFig.URL + "Selecttbllocation.php?Location=" + Uri.EscapeDataString(txtLocation.Text);
+                        DataTable dtb = frmMain.cFig.ParseJsonStringToData(url);
                         if (dtb.Rows.Count > 0)
                         {
                             frmMain.cFig.LuuID_Location = dtb.Rows[0]["ID_Location"].ToString();
@@ -496,9 +486,8 @@ namespace OBRIDOR
                             JsonStringToDataCheckpallet();
                             if (frmMain.cFig.CountPalletid == 1)
                             {
-                                DataTable dtbSum = new DataTable();
-                                string urlSum = frmMain.cFig.URL + "CheckSumPcsInStock.php?palletid="+Uri.EscapeDataString(txtpalletId.Text)+"&Code="+Uri.EscapeDataString(txtCode.Text)+"";
-                                dtbSum = frmMain.cFig.ParseJsonStringToData(urlSum);
+                                string urlSum = frmMain.cFig.URL + "CheckSumPcsInStock.php?palletid="+Uri.EscapeDataString(txtpalletId.Text)+"&Code="+Uri.EscapeDataString(txtCode.Text);
+                                DataTable dtbSum = frmMain.cFig.ParseJsonStringToData(urlSum);
                                 try
                                 {
                                     if (dtbSum.Rows.Count > 0)
@@ -529,7 +518,7 @@ namespace OBRIDOR
                                 // check passes. ListUser[0] throws when no user is logged in, and
                                 // the outer catch then clears the location field.
                                 string url1 = frmMain.cFig.URL + "InsertImportStockUnpack.php?Note=" + frmMain.cFig.luu_Pallet_ID + "&Location=" + Uri.EscapeDataString(frmMain.cFig.LuuID_Location) +
-                                    "&Code=" + Uri.EscapeDataString(txtCode.Text) + "&impid=" + frmMain.cFig.luu_getDate + "&Pcs=" + Uri.EscapeDataString(txtQuanty.Text) + "&User=" + Uri.EscapeDataString(frmMain.cFig.ListUser[0])+ "";
+                                    "&Code=" + Uri.EscapeDataString(txtCode.Text) + "&impid=" + frmMain.cFig.luu_getDate + "&Pcs=" + Uri.EscapeDataString(txtQuanty.Text) + "&User=" + Uri.EscapeDataString(frmMain.cFig.ListUser[0]);
                                 try
                                 {
                                     lblLocation.Text = "Location: " + txtLocation.Text;
@@ -613,7 +602,7 @@ namespace OBRIDOR
         /// </summary>
         private void JsonCheckId_Location(string Loca)
         {
-            string url = frmMain.cFig.URL + "Selecttbllocation.php?Location="+Uri.EscapeDataString(Loca ?? "")+"";
+            string url = frmMain.cFig.URL + "Selecttbllocation.php?Location="+Uri.EscapeDataString(Loca ?? "");
 
 
             WebRequest wrGETURL = WebRequest.Create(url);
@@ -627,9 +616,8 @@ namespace OBRIDOR
             response.Close();
 
             DataTable dtb = new DataTable();
-            string jsonString = outPutString;
             //Regex of the object delimiter :
-            string[] allTables = Regex.Split(jsonString.Replace("[", "")
+            string[] allTables = Regex.Split(outPutString.Replace("[", "")
                     .Replace("]", ""), "},{");
             List<string> Columns = new List<string>();
             foreach (string table in allTables)
@@ -681,11 +669,6 @@ namespace OBRIDOR
                 dtb.Rows.Add(dataRow);
 
             }
-            int i;
-
-
-            i = dtb.Rows.Count;
-
             try
             {
 
@@ -902,7 +885,7 @@ namespace OBRIDOR
             // 
             // lblcQuanty
             // 
-            this.lblcQuanty.Font = new System.Drawing.Font("Tahoma", 16.00000F, System.Drawing.FontStyle.Regular);
+            this.lblcQuanty.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lblcQuanty.ForeColor = System.Drawing.Color.Red;
             this.lblcQuanty.Location = new System.Drawing.Point(63, 183);
             this.lblcQuanty.Name = "lblcQuanty";
