@@ -267,7 +267,7 @@ namespace OBRIDOR
 
         private void txtBarcode_KeyPress_1(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {
@@ -398,7 +398,7 @@ namespace OBRIDOR
 
         private void txtlocation_KeyPress_1(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {

@@ -74,7 +74,7 @@ namespace OBRIDOR
 
         private void txtUser_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 if (this.txtUser.Text == "")
                 {

@@ -289,9 +289,8 @@ namespace OBRIDOR
 
         private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Character 13 is the Enter key, which a scanner sends after each code, so the lookup
-            // runs once per scan.
-            if (e.KeyChar == Convert.ToChar(13))
+            // A scanner sends Enter after each code, so the lookup runs once per scan.
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {
@@ -412,7 +411,7 @@ namespace OBRIDOR
 
         private void textBox2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {
@@ -744,7 +743,7 @@ namespace OBRIDOR
 
         private void txtCode_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {
@@ -768,7 +767,7 @@ namespace OBRIDOR
 
         private void txtpcs_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 textBox2.Focus();
             }

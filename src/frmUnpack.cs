@@ -97,13 +97,13 @@ namespace OBRIDOR
         }
 
         /// <summary>
-        /// Enter (char 13) submits the pallet id. Only when the pallet check returns cC &gt; 0 are
+        /// Enter submits the pallet id. Only when the pallet check returns cC &gt; 0 are
         /// the planned quantity (PCS_Tong) and pallet id stored for the booking and Finish steps.
         /// </summary>
         private void txtpalletId_KeyPress(object sender, KeyPressEventArgs e)
         {
             
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {
@@ -229,7 +229,7 @@ namespace OBRIDOR
         /// </summary>
         private void txtCode_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {
@@ -451,7 +451,7 @@ namespace OBRIDOR
         /// </summary>
         private void txtQuanty_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 if (txtQuanty.Text != "" && txtQuanty.Text != null)
                 {
@@ -470,7 +470,7 @@ namespace OBRIDOR
         /// </summary>
         private void txtLocation_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == Convert.ToChar(13))
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 try
                 {

@@ -98,7 +98,7 @@ namespace OBRIDOR.Tests
             Application.DoEvents();
             tb.Text = text;
             typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(tb, new object[] { new KeyPressEventArgs((char)13) });
+                .Invoke(tb, new object[] { new KeyPressEventArgs((char)Keys.Enter) });
             Application.DoEvents();
         }
 
